@@ -169,6 +169,7 @@ namespace UnityEngine
             sceneToLoad = null;
             frame = 0;
             Input.held.Clear();
+            AudioSource.played.Clear();
             Random.InitState(0);
         }
 
