@@ -241,7 +241,7 @@ namespace UnityEngine
         {
             Collider2D[] colliders = Object.FindObjectsOfType<Collider2D>();
             bool[] receives = colliders.Select(c => c.gameObject.components.Any(m => m is MonoBehaviour && MonoBehaviour.Message(m.GetType(), "OnTriggerEnter2D") != null)).ToArray();
-            HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
+            List<(Collider2D, Collider2D)> now = new List<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Length; i++)
             {
                 for (int j = i + 1; j < colliders.Length; j++)
@@ -252,6 +252,7 @@ namespace UnityEngine
                     }
                 }
             }
+            // In object order, so that a run repeats.
             foreach ((Collider2D a, Collider2D b) in now)
             {
                 if (!touching.Contains((a, b)))
@@ -260,7 +261,7 @@ namespace UnityEngine
                     Enter(b, a);
                 }
             }
-            touching = now;
+            touching = now.ToHashSet();
         }
 
         private static bool Overlap(Collider2D a, Collider2D b)
