@@ -15,7 +15,7 @@ public static class Program
     private const string HELP = "commands, one a line:\n"
         + "  click start|gallery|config|end|back    click image N    slider bgm|se V (0 to 10)\n"
         + "  keys KEY... N (hold for N frames; Z R T UpArrow DownArrow LeftArrow RightArrow LeftShift)\n"
-        + "  wait N    load SCENE";
+        + "  wait N    load SCENE    select STAGE ENEMY DIFFICULTY (then load Stage; ENEMY 1 to 3)";
 
     private static readonly Dictionary<string, Action<OnClickButtonControl>> buttons = new Dictionary<string, Action<OnClickButtonControl>>
     {
@@ -115,6 +115,12 @@ public static class Program
             case "wait" when int.TryParse(words[1], out number):
                 Engine.Step(number);
                 return true;
+            case "select" when words.Length == 4 && words.Skip(1).All(w => int.TryParse(w, out number)):
+                // As the home scene would choose them.
+                GlobalMethod.global.currentStage = int.Parse(words[1]);
+                GlobalMethod.global.currentEnemy = int.Parse(words[2]);
+                GlobalMethod.global.currentDifficulty = int.Parse(words[3]);
+                return true;
             case "load":
                 Load(words[1]);
                 return true;
@@ -136,9 +142,9 @@ public static class Program
         lines.Add("shown: " + string.Join(", ", shown));
         var music = GameObject.Find("BGMControl").GetComponent<AudioSource>();
         lines.Add("music: " + music.clip?.name + ", volume " + music.volume + (music.isPlaying ? ", playing" : ", stopped"));
-        foreach (var sound in AudioSource.played.Where(s => s != music))
+        foreach (var sounds in AudioSource.played.Where(s => s != music).GroupBy(s => s.clip.name + ", volume " + s.volume))
         {
-            lines.Add("sound: " + sound.clip.name + ", volume " + sound.volume);
+            lines.Add("sound: " + sounds.Key + (sounds.Count() > 1 ? ", " + sounds.Count() + " times" : ""));
         }
         AudioSource.played.Clear();
         foreach (var slider in Object.FindObjectsOfType<Slider>())
@@ -148,6 +154,22 @@ public static class Program
         foreach (var text in Object.FindObjectsOfType<Text>())
         {
             lines.Add("text: " + text.gameObject.name + " \"" + text.text + "\"");
+        }
+        var player = GameObject.Find("Player");
+        if (player != null)
+        {
+            var global = GlobalMethod.global;
+            var boss = GameObject.Find("Boss" + global.GetCurrentEnemy() + "(Clone)");
+            lines.Add("stage: playing " + global.isPlaying + ", clear " + global.gameClearFlg
+                + ", player " + player.transform.position + (GameObject.Find("Player/Core").GetComponent<Image>().enabled ? " core shown" : "")
+                + ", boss " + boss?.transform.position + ", HP gauge " + GameObject.Find("BossUI/HPImage").GetComponent<Image>().fillAmount.ToString("0.000")
+                + ", player bullets " + (Object.FindObjectsOfType<MainBulletControl>().Length + Object.FindObjectsOfType<SubBulletControl>().Length)
+                + ", enemy bullets " + Object.FindObjectsOfType<EnemyBulletControl>().Length
+                + ", bursts " + Object.FindObjectsOfType<DeathEffectControl>().Length);
+            // What the player would see coming: enemy bullets within 100 pixels.
+            var near = Object.FindObjectsOfType<EnemyBulletControl>().Select(b => b.transform.position)
+                .Where(p => (p - player.transform.position).magnitude < 100);
+            lines.Add("near: " + string.Join(" ", near));
         }
         if (Application.quitRequested)
         {

@@ -28,7 +28,25 @@ public static class Scenes
             Resources.Add("BGM/" + clip, new AudioClip(clip));
         }
 
+        Resources.Add("Prefabs/Stage/PlayerShot/MainBullet", Prefab<MainBulletControl>("MainBullet", "PlayerBullet", 8, 16));
+        Resources.Add("Prefabs/Stage/PlayerShot/SubBullet", Prefab<SubBulletControl>("SubBullet", "PlayerBullet", 8, 8));
+        Resources.Add("Prefabs/Stage/Boss/Boss1", Prefab<Skill_1_1>("Boss1", "Boss", 80, 80));
+        Resources.Add("Prefabs/Stage/Boss/Boss2", Prefab<Skill_2_1>("Boss2", "Boss", 80, 80));
+        Resources.Add("Prefabs/Stage/Boss/Boss3", Prefab<Skill_3_1>("Boss3", "Boss", 80, 80));
+        Resources.Add("Prefabs/Stage/Slime/NormalBullet", Prefab<EnemyBulletControl>("NormalBullet", "EnemyBullet", 12, 12));
+        var shakeBullet = Prefab<EnemyBulletControl>("ShakeBullet", "EnemyBullet", 12, 12);
+        shakeBullet.AddComponent<ShakeBulletScript>();
+        Resources.Add("Prefabs/Stage/Slime/ShakeBullet", shakeBullet);
+        Resources.Add("Prefabs/Stage/Orc/NormalBullet", Prefab<EnemyBulletControl>("NormalBullet", "EnemyBullet", 12, 12));
+        Resources.Add("Prefabs/Stage/Tentacles/NormalBullet", Prefab<EnemyBulletControl>("NormalBullet", "EnemyBullet", 12, 12));
+        Resources.Add("Prefabs/Stage/Tentacles/ArrowBullet", Prefab<EnemyBulletControl>("ArrowBullet", "EnemyBullet", 8, 16));
+        var deleteEffect = Make("DeleteEffect", null, 0, 0, 60, 60);
+        deleteEffect.AddComponent<Image>();
+        deleteEffect.AddComponent<DeathEffectControl>();
+        Resources.Add("Prefabs/Stage/DeleteEffect", deleteEffect);
+
         SceneManager.builders["TitleScene"] = Title;
+        SceneManager.builders["Stage"] = Stage;
         SceneManager.builders["GalleryScene"] = Gallery;
         SceneManager.builders["GameHomeScene"] = () => { };
         for (var i = 1; i <= 3; i++)
@@ -45,6 +63,19 @@ public static class Scenes
         go.transform.position = new Vector3(x, y);
         ((RectTransform)go.transform).sizeDelta = new Vector2(width, height);
         return go;
+    }
+
+    /// <summary>
+    /// A prefab with an image, a trigger box of that size, a tag and its script.
+    /// </summary>
+    private static GameObject Prefab<T>(string name, string tag, float width, float height) where T : MonoBehaviour, new()
+    {
+        var prefab = Make(name, null, 0, 0, width, height);
+        prefab.tag = tag;
+        prefab.AddComponent<Image>();
+        prefab.AddComponent<Collider2D>();
+        prefab.AddComponent<T>();
+        return prefab;
     }
 
     private static void Title()
@@ -92,5 +123,54 @@ public static class Scenes
         {
             Make("Image" + i, gallery.transform, 200 * i, 300, 160, 120).AddComponent<Image>();
         }
+    }
+
+    /// <summary>
+    /// The play area is 560 x 600 at the left of an 800 x 600 screen, inside four 20-pixel walls.
+    /// </summary>
+    private static void Stage()
+    {
+        var stageCanvas = Make("StageCanvas", null, 0, 0, 800, 600);
+        var gameCanvas = Make("GameCanvas", stageCanvas.transform, 0, 0, 560, 600);
+        GameObject Wall(string name, float x, float y, float width, float height)
+        {
+            var wall = Make(name, gameCanvas.transform, x, y, width, height);
+            wall.tag = "Wall";
+            wall.AddComponent<Collider2D>();
+            return wall;
+        }
+        // Before the player, so the walls set the play area before the player reads it.
+        var control = new GameObject("StageGameControl").AddComponent<StageGameControl>();
+        control.TopWall = Wall("TopWall", 280, 590, 560, 20);
+        control.BottomWall = Wall("BottomWall", 280, 10, 560, 20);
+        control.LeftWall = Wall("LeftWall", 10, 300, 20, 600);
+        control.RightWall = Wall("RightWall", 550, 300, 20, 600);
+
+        Make("BossLayer", gameCanvas.transform);
+        var bossBullets = Make("BossBulletsLayer", gameCanvas.transform);
+        Make("Depth1", bossBullets.transform);
+        Make("Depth2", bossBullets.transform);
+        var playerLayer = Make("PlayerLayer", gameCanvas.transform);
+        var player = Make("Player", playerLayer.transform, 280, 100, 8, 8);
+        player.tag = "Player";
+        var playerControl = player.AddComponent<PlayerControl>();
+        playerControl.image = player.AddComponent<Image>();
+        player.AddComponent<Collider2D>();
+        playerControl.CoreObject = Make("Core", player.transform, 280, 100, 8, 8);
+        playerControl.CoreObject.AddComponent<Image>().enabled = false;
+        playerControl.CoreObject.AddComponent<PlayerCore>();
+        Make("PlayerBulletsLayer", gameCanvas.transform);
+
+        var bossUI = Make("BossUI", stageCanvas.transform);
+        var hpImage = Make("HPImage", bossUI.transform, 280, 570, 500, 10);
+        hpImage.AddComponent<Image>();
+        hpImage.AddComponent<BossHPGageControl>();
+        var texts = new GameObject("StageTexts").AddComponent<StageTextControl>();
+        texts.StageText = Make("StageText", stageCanvas.transform, 680, 500).AddComponent<Text>();
+        texts.TimeText = Make("TimeText", stageCanvas.transform, 680, 450).AddComponent<Text>();
+
+        var intro = Make("IntroCanvas", null, 280, 300, 560, 600);
+        intro.AddComponent<IntroCanvasControl>();
+        Make("IntroText", intro.transform, 280, 300).AddComponent<Text>().text = "Press Z to start";
     }
 }
