@@ -115,8 +115,8 @@ public static class Program
             case "wait" when int.TryParse(words[1], out number):
                 Engine.Step(number);
                 return true;
-            case "select" when words.Length == 4 && words.Skip(1).All(w => int.TryParse(w, out number)):
-                // As the home scene would choose them.
+            case "select" when words.Length == 4 && words.Skip(1).All(w => int.TryParse(w, out number)) && int.Parse(words[2]) is >= 1 and <= 3:
+                // As the home scene would choose them, from the three bosses.
                 GlobalMethod.global.currentStage = int.Parse(words[1]);
                 GlobalMethod.global.currentEnemy = int.Parse(words[2]);
                 GlobalMethod.global.currentDifficulty = int.Parse(words[3]);
