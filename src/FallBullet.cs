@@ -4,8 +4,8 @@ using UnityEngine;
 
 public class FallBullet : MonoBehaviour
 {
-    // Start is called before the first frame update
-    void Start()
+    // Restarts the fall each time a pooled bullet is reused
+    void OnEnable()
     {
         StartCoroutine(Fall());
     }

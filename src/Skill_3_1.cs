@@ -196,6 +196,8 @@ public class Skill_3_1 : MonoBehaviour
         {
             mainBullet = Instantiate(this.smallBulletPrefab, base.transform.position, Quaternion.identity, bossBulletsLayer.transform);
             smallBulletPoolList.Add(mainBullet);
+            // Added once per pooled bullet; FallBullet restarts its fall each time it is enabled.
+            mainBullet.AddComponent<FallBullet>();
         }
         else
         {
@@ -203,9 +205,6 @@ public class Skill_3_1 : MonoBehaviour
         }
         mainBullet.transform.position = pos;
         mainBullet.GetComponent<EnemyBulletControl>().SetParam(new Vector2(vec.x, vec.y), 1.5f);
-        // This runs on every spawn, including reused bullets, so a pooled bullet gains another
-        // FallBullet component each time it is reused.
-        mainBullet.AddComponent<FallBullet>();
     }
 
 

@@ -176,6 +176,11 @@ public class StageTests
         Assert.True(upward.transform.position.y > 440);
         Program.Execute("wait 330");
         Assert.True(upward.transform.position.y < 440);
+        // Reused from the pool, it falls back again, with one FallBullet.
+        Program.Execute("wait 530");
+        var falls = Object.FindObjectsOfType<FallBullet>();
+        Assert.Equal(falls.Length, falls.Select(f => f.gameObject).Distinct().Count());
+        Assert.True(upward.transform.position.y < 440);
     }
 
     [Fact]
