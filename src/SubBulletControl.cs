@@ -32,14 +32,14 @@ public class SubBulletControl : MonoBehaviour
 
     private IEnumerator MoveBullet()
     {
-        // The boss is found by its instance name, so it must already exist when the bullet is
-        // enabled.
+        // The boss is found by its instance name when the bullet is enabled; with no boss, the
+        // bullet flies straight.
         var boss = GameObject.Find("Boss" + GlobalMethod.global.GetCurrentEnemy() + "(Clone)");
         float posX = 0;
         float posY = 0;
         while (true)
         {
-            if (isSlow)
+            if (isSlow || boss == null)
             {
                 posX = transform.position.x + (vec.x * 10);
                 posY = transform.position.y + (vec.y * 10);

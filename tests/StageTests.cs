@@ -81,6 +81,11 @@ public class StageTests
         Assert.True(Count<MainBulletControl>() > 0);
         Assert.True(Count<SubBulletControl>() > 0);
         Assert.InRange(GameObject.Find("BossUI/HPImage").GetComponent<Image>().fillAmount, 0.9f, 0.99f);
+
+        // With no boss to home in on, the sub shots fly straight.
+        Object.Destroy(GameObject.Find("Boss1(Clone)"));
+        Program.Execute("keys Z 40");
+        Assert.Contains(Object.FindObjectsOfType<SubBulletControl>(), b => b.transform.position.y > Position("Player").y + 100);
     }
 
     [Fact]
