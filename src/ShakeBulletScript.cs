@@ -1,15 +1,16 @@
 using UnityEngine;
 
 /// <summary>
-/// Jitters the bullet by up to 3 units on each axis.
+/// Jitters the bullet by up to 3 units on each axis, every tenth frame.
 /// </summary>
 public class ShakeBulletScript : MonoBehaviour
 {
+    private int count = 0;
+
     // Update is called once per frame
     void Update()
     {
-        int count = 0;
-        if (count % 10 == 0)
+        if (count++ % 10 == 0)
         {
             Vector3 pos = transform.position;
             float x = Random.Range(-1f, 1f);
