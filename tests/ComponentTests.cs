@@ -9,7 +9,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Jobs 13 and 14: components that need no scene, each on an object stepped frame by frame.
+/// Components that need no scene, each on an object stepped frame by frame.
 /// </summary>
 public class ComponentTests
 {

@@ -8,7 +8,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Jobs 1 to 4: the title, config and gallery screens, through the example's scenes and commands.
+/// The title, config and gallery screens, through the example's scenes and commands.
 /// </summary>
 public class ScreenTests
 {

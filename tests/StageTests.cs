@@ -8,7 +8,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Jobs 5 to 12: a stage of the example, played through its commands and the stand-in's frames.
+/// A stage of the example, played through its commands and the stand-in's frames.
 /// </summary>
 public class StageTests
 {
