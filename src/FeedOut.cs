@@ -9,18 +9,18 @@ public class FeedOut: MonoBehaviour
     {
         // Alpha rises by speed/255 each frame; speed 5 reaches opaque in about 51 frames, while
         // zero or negative loops forever.
-        float num = speed / 255f;
-        Image component = GetComponent<Image>();
+        float step = speed / 255f;
+        Image image = GetComponent<Image>();
         // 初期化
-        component.color = new Color(component.color.r, component.color.g, component.color.b, 0f);
-        float num2 = component.color.a;
-        while (num2 < 1f)
+        image.color = new Color(image.color.r, image.color.g, image.color.b, 0f);
+        float alpha = image.color.a;
+        while (alpha < 1f)
         {
-            num2 = component.color.a + num;
-            component.color = new Color(component.color.r, component.color.g, component.color.b, num2);
+            alpha = image.color.a + step;
+            image.color = new Color(image.color.r, image.color.g, image.color.b, alpha);
             yield return null;
         }
         // The last step can overshoot past 1, so alpha is pinned to exactly 1.
-        component.color = new Color(component.color.r, component.color.g, component.color.b, 1f);
+        image.color = new Color(image.color.r, image.color.g, image.color.b, 1f);
     }
 }
