@@ -25,7 +25,7 @@ public class BulletHitEffectControl : MonoBehaviour
         // about 0.98.
         while (count < 256)
         {
-            var scale = count / (float)255;
+            var scale = count / 255f;
             transform.localScale = new Vector3(scale, scale, scale);
             image.color = new Color(1, 1, 1, 1 - scale);
 

@@ -22,10 +22,10 @@ public class GenerateDeathEffect : MonoBehaviour
         var range = 50f;
         for (float i = 0; i < 5; i += 1)
         {
-            var randomX = UnityEngine.Random.Range(-range, range);
-            var randomY = UnityEngine.Random.Range(-range, range);
+            var randomX = Random.Range(-range, range);
+            var randomY = Random.Range(-range, range);
             var pos = new Vector3(transform.position.x + randomX, transform.position.y + randomY, 0);
-            UnityEngine.Object.Instantiate(Prefab, pos, Quaternion.identity, Canvas.transform);
+            Instantiate(Prefab, pos, Quaternion.identity, Canvas.transform);
             yield return new WaitForSeconds(0.1f);
         }
 

@@ -139,7 +139,7 @@ public class Skill_3_1 : MonoBehaviour
         var mainBullet = GetUsableMainBullet();
         if (mainBullet == null)
         {
-            mainBullet = Instantiate(this.arrowBulletPrefab, base.transform.position, Quaternion.identity, bossBulletsLayer.transform);
+            mainBullet = Instantiate(this.arrowBulletPrefab, transform.position, Quaternion.identity, bossBulletsLayer.transform);
             arrowBulletPoolList.Add(mainBullet);
         }
         else
@@ -149,7 +149,7 @@ public class Skill_3_1 : MonoBehaviour
         mainBullet.transform.position = pos;
         // Atan2 gives the direction angle from the +X axis; adding 90 degrees turns the sprite to
         // face along its travel. For example, straight down, (0,-1), gives -90 + 90 = 0.
-        var angle = (float)(Mathf.Atan2(vec.y, vec.x) * (180 / Mathf.PI) + 90);
+        var angle = Mathf.Atan2(vec.y, vec.x) * Mathf.Rad2Deg + 90;
         mainBullet.transform.rotation = Quaternion.AngleAxis(angle, new Vector3(0, 0, 1));
         mainBullet.GetComponent<EnemyBulletControl>().SetParam(new Vector2(vec.x, vec.y), 5.0f);
     }
@@ -194,7 +194,7 @@ public class Skill_3_1 : MonoBehaviour
         var mainBullet = GetUsableFallBullet();
         if (mainBullet == null)
         {
-            mainBullet = Instantiate(this.smallBulletPrefab, base.transform.position, Quaternion.identity, bossBulletsLayer.transform);
+            mainBullet = Instantiate(this.smallBulletPrefab, transform.position, Quaternion.identity, bossBulletsLayer.transform);
             smallBulletPoolList.Add(mainBullet);
             // Added once per pooled bullet; FallBullet restarts its fall each time it is enabled.
             mainBullet.AddComponent<FallBullet>();
