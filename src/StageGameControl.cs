@@ -83,6 +83,6 @@ public class StageGameControl : MonoBehaviour
         GlobalMethod.global.isPlaying = false;
         GlobalMethod.global.gameClearFlg = false;
 
-        yield return GlobalMethod.global.MoveToNextScene(2f, StageCanvas.transform, sceneName);
+        yield return GlobalMethod.global.MoveToNextScene(FEED_SPEED, StageCanvas.transform, sceneName);
     }
 }
