@@ -95,7 +95,7 @@ public class GlobalMethod : MonoBehaviour
         bgmSource.clip = Resources.Load<AudioClip>("BGM/" + clipName);
     }
 
-    public void StartBMG()
+    public void StartBGM()
     {
         // The stored volume is scaled by 0.1, as SEControl does.
         bgmSource.volume = bgmVolume * 0.1f;

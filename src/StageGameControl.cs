@@ -30,7 +30,7 @@ public class StageGameControl : MonoBehaviour
             GlobalMethod.global.SetAudioClip("second_boss");
         }
 
-        GlobalMethod.global.StartBMG();
+        GlobalMethod.global.StartBGM();
 
         // Init Max pos
         GlobalMethod.global.InitMaxPos(

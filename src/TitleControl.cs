@@ -14,7 +14,7 @@ public class TitleControl : MonoBehaviour
         // BGMの読み込み
         GlobalMethod.global.SetAudioClip("title");
         // The clip must be set before playback starts so the title music is the one played.
-        GlobalMethod.global.StartBMG();
+        GlobalMethod.global.StartBGM();
 
         // アプリケーションのVerを画面に表示
         string appVer = Application.version;
