@@ -12,14 +12,14 @@ public class BoundBulletControl : MonoBehaviour
     private float maxX;
     private float minY;
     private float maxY;
-    private float starTime;
+    private float startTime;
     void OnEnable()
     {
         maxX = GlobalMethod.global.GetMaxRight();
         minX = GlobalMethod.global.GetMaxLeft();
         maxY = GlobalMethod.global.GetMaxTop();
         minY = GlobalMethod.global.GetMaxBottom();
-        starTime = Time.time;
+        startTime = Time.time;
     }
 
     // Update is called once per frame
@@ -27,7 +27,7 @@ public class BoundBulletControl : MonoBehaviour
     {
         // One second of grace after enabling, so a freshly spawned child outside the bounds does
         // not split at once.
-        if (Time.time - starTime < 1)
+        if (Time.time - startTime < 1)
         {
             return;
         }

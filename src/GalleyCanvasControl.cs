@@ -13,8 +13,8 @@ public class GalleyCanvasControl : MonoBehaviour
     IEnumerator GoToCG(int id)
     {
         // Looks the canvas up by name each click; a renamed object makes this null.
-        GameObject TitleCanvas = GameObject.Find("GalleryCanvas");
+        GameObject GalleryCanvas = GameObject.Find("GalleryCanvas");
         // The id selects the scene by name, so a "CGScene_" scene must exist for each id.
-        yield return GlobalMethod.global.MoveToNextScene(5, TitleCanvas.transform, "CGScene_" + id);
+        yield return GlobalMethod.global.MoveToNextScene(5, GalleryCanvas.transform, "CGScene_" + id);
     }
 }

@@ -115,8 +115,8 @@ public class Skill_2_1 : MonoBehaviour
     {
         float value = 1.005f;
         Vector3 pos = transform.position;
-        Vector3 pos2 = GlobalMethod.global.GetBossInitPos();
-        Vector2 vec = new Vector2(pos2.x - pos.x, pos2.y - pos.y).normalized;
+        Vector3 initPos = GlobalMethod.global.GetBossInitPos();
+        Vector2 vec = new Vector2(initPos.x - pos.x, initPos.y - pos.y).normalized;
         while (value <= 20)
         {
             pos = transform.position;

@@ -54,10 +54,10 @@ public class SubBulletControl : MonoBehaviour
                 // closes.
                 var bossVec = new Vector2(bossPos.x - transform.position.x + (deltaY * homingForce), bossPos.y - transform.position.y);
 
-                var F = 90 - Mathf.Rad2Deg * (Mathf.Atan2(bossVec.y, bossVec.x)) * (-1);
+                var angle = 90 - Mathf.Rad2Deg * (Mathf.Atan2(bossVec.y, bossVec.x)) * (-1);
                 // This rebuilds the direction toward bossVec with its sign kept on Y, so the
                 // bullet moves 5 units per frame toward the offset target.
-                var vec = new Vector2(Mathf.Tan(F * Mathf.Deg2Rad) * Mathf.Sign(bossVec.y) * (-1), Mathf.Sign(bossVec.y));
+                var vec = new Vector2(Mathf.Tan(angle * Mathf.Deg2Rad) * Mathf.Sign(bossVec.y) * (-1), Mathf.Sign(bossVec.y));
                 vec.Normalize();
                 posX = transform.position.x + (vec.x * 5);
                 posY = transform.position.y + (vec.y * 5);
