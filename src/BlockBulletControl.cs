@@ -46,8 +46,7 @@ public class BlockBulletControl : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        string tag = collision.tag;
-        switch (tag)
+        switch (collision.tag)
         {
             case "PlayerBullet":
                 GameObject g = collision.gameObject;

@@ -182,8 +182,7 @@ public class Skill_2_1 : MonoBehaviour
         // rebound. Further contacts while rebounding do nothing.
         if (!isFinish)
         {
-            string tag = collision.tag;
-            switch (tag)
+            switch (collision.tag)
             {
                 case "Wall":
                     isFinish = true;
